@@ -15,7 +15,8 @@ namespace iutility
         private readonly Dictionary<string, string> values = new Dictionary<string, string>();
 
         /// <summary>
-        /// Reads the file into the bag. The key is trimmed, the value is kept exactly as written.
+        /// Reads the file into the bag. The key is trimmed; the value loses the spaces after '='
+        /// and keeps the rest as written, trailing spaces included.
         /// Where a key names a public field of oTarget, that field is set too, converted to its
         /// type with the invariant culture; a value that does not convert throws.
         /// </summary>
@@ -27,7 +28,7 @@ namespace iutility
                 if (i < 0 || sLine.TrimStart().StartsWith("#"))
                     continue;
                 string sKey = sLine.Substring(0, i).Trim();
-                string sValue = sLine.Substring(i + 1);
+                string sValue = sLine.Substring(i + 1).TrimStart();
                 values[sKey] = sValue;
                 FieldInfo field = oTarget.GetType().GetField(sKey,
                     BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance);

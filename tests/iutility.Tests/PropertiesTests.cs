@@ -71,8 +71,9 @@ namespace iutility.Tests
         [Fact]
         public void ValueSplitsAtFirstEqualsAndKeepsTrailingSpace()
         {
-            Properties.Load(Write("  KEY  =a=b; [c] "));
+            Properties.Load(Write("  KEY  =a=b; [c] ", "SPACED = Arial"));
             Assert.Equal("a=b; [c] ", Properties.Get("KEY"));
+            Assert.Equal("Arial", Properties.Get("SPACED"));
         }
 
         [Fact]
