@@ -16,7 +16,7 @@ namespace iutility
         public static string ETEXTHOJD;
 	    public static string ETEXTHOJDENV = "Textens höjd {OBJEKTNAMN}";
 	    /// <summary>
-	    /// Stored as text, not as a number, like every other numeric-looking default in this class.
+	    /// Stored as text, not as a number, like the other numeric-looking defaults outside the LOG region.
 	    /// Any reader has to parse it.
 	    /// </summary>
 	    public static string ETEXTHOJDVALUE = "260";
@@ -94,7 +94,7 @@ namespace iutility
 	    public static string EKOPPLA="Koppling";
 	    public static string EKOPPLAENV="{PLANNING}";
 	    /// <summary>
-	    /// This is the only setting in the region typed as bool rather than string. A reader
+	    /// This is the only setting outside the LOG region typed as bool rather than string. A reader
 	    /// expecting text must handle it separately.
 	    /// </summary>
 	    public static bool EKOPPLAVALUE=false;
@@ -2748,9 +2748,8 @@ namespace iutility
 	    public static string SysLTW68210ENV="";
 	    public static string SysLTW68210VALUE="BYLAYER";
 	    /// <summary>
-	    /// The ladder widths and scales are stored as strings. The R_ variants double the plain
-	    /// values: width 200 becomes 400, and the scale goes from 1.3 to 2 for the plain and R_
-	    /// entries.
+	    /// The ladder widths and scales are stored as strings. The R_ width doubles the plain one,
+	    /// 200 to 400; the R_ scale is 2 against the plain 1.3.
 	    /// </summary>
 	    public static string EL_LADDER_WIDTHENV="";
         public static string EL_LADDER_WIDTHVALUE="200";
